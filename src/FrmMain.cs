@@ -1,0 +1,154 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace CyviNix
+{
+    public partial class FrmMain : Form
+    {
+        /// <summary>
+        /// Socket
+        /// </summary>
+        Socket? socket;
+        /// <summary>
+        /// IPEndPoint
+        /// </summary>
+        IPEndPoint? endpoint;
+        /// <summary>
+        /// 连接按钮状态
+        /// </summary>
+        private string strConnect = "连接";
+        private string strDIsConnect = "断开连接";
+
+        /// <summary>
+        /// 在应用程序中，当从其他线程调用控件以便对其进行属性修改时，可能出现上述异常，我们应该避免在控件的创建线程之外对控件执行操作。 
+        /// 
+        /// 我们可以设置Control.CheckForillegalCrossThreadCalls属性为false以使.NET Framework不会自动监测控件安全地从创建该控件的线程之外被调用，默认为True。
+        /// 建议打开这个调试开关以方便调试跨线程问题。
+        /// </summary>
+        public FrmMain()
+        {
+            InitializeComponent();
+            // Turns off the cross-thread check so the background receive thread can append to
+            // txtLog directly; without this, ShowLog from that thread would throw.
+            Control.CheckForIllegalCrossThreadCalls = false;
+        }
+
+        /// <summary>
+        /// btnConnect按钮单击事件
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnConnect_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // The button caption doubles as the connection state, so strConnect and
+                // strDIsConnect must stay equal to the captions set elsewhere.
+                if (btnConnect.Text == strConnect)
+                {
+                    socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+
+                    IPAddress ipAddress = IPAddress.Parse(txtIp.Text);
+                    // A non-numeric or out-of-range port throws here before any connect; the catch
+                    // below only writes the message to error.txt.
+                    int port = Convert.ToInt32(txtPort.Text);
+                    endpoint = new IPEndPoint(ipAddress, port);
+
+                    socket.Connect(endpoint);
+
+                    this.ShowLog("提示信息：", "已连接服务器");
+
+                    btnConnect.Text = strDIsConnect;
+
+                    // Background thread so a blocked Receive does not keep the process alive after
+                    // the form closes.
+                    Thread thread = new Thread(receive);
+                    thread.IsBackground = true;
+                    thread.Start();
+                }
+                else if (btnConnect.Text == strDIsConnect)
+                {
+                    // Closing the socket makes the pending Receive on the receive thread throw,
+                    // which is caught and logged before the loop sees Connected is false and
+                    // exits.
+                    socket.Disconnect(false);
+                    socket.Close();
+
+                    btnConnect.Text = strConnect;
+
+                    this.ShowLog("提示信息：", "与服务器已断开");
+                }
+            }
+            catch (Exception ex)
+            {
+                File.AppendAllText("error.txt", $"{ex.Message}\r\n");
+            }
+        }
+
+        private void ShowLog(string type, string str)
+        {
+            txtLog.AppendText(String.Format("\r\n{0}  {1}{2}", FormatDateTime(), type, str));
+        }
+
+        private string FormatDateTime()
+        {
+           return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        /// <summary>
+        /// 接收消息
+        /// </summary>
+        private void receive()
+        {
+            // Runs until the socket is null or no longer connected; exceptions are logged and the
+            // loop retries.
+            while (true)
+            {
+                try
+                {
+                    if (socket != null && socket.Connected)
+                    {
+                        byte[] bytes = new byte[2048];
+                        // Receive blocks until data arrives; it returns 0 once the peer closes the
+                        // connection.
+                        int i = socket.Receive(bytes);
+
+                        string str = string.Empty;
+                        for (int j = 0; j < i; j++)
+                        {
+                            str += String.Format("{0:X2} ", bytes[j]);
+                        }
+
+                        // Each read is decoded on its own, so a multi-byte UTF-8 character split
+                        // across two reads shows as replacement characters.
+                        string message = System.Text.Encoding.UTF8.GetString(bytes, 0, i);
+
+                        ShowLog("十六进制：", message);
+                    }
+                    else
+                    {
+                        break;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    File.AppendAllText("error.txt", $"{ex.Message}\r\n");
+                }
+            }
+        }
+
+        private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (socket != null && socket.Connected)
+            {
+                socket.Disconnect(false);
+                socket.Close();
+            }
+        }
+    }
+}
