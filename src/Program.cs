@@ -13,7 +13,9 @@ namespace CyviNix
         {
             // Set before the form is created; these Application settings must precede the first
             // window.
+#if NET
             Application.SetHighDpiMode(HighDpiMode.SystemAware);
+#endif
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new FrmMain());
