@@ -105,8 +105,8 @@ namespace CyviNix
         /// </summary>
         private void receive()
         {
-            // Runs until the socket is null or no longer connected; exceptions are logged and the
-            // loop retries.
+            // Runs until the socket is null or no longer connected, or the server closes its end;
+            // exceptions are logged and the loop retries.
             while (true)
             {
                 try
@@ -115,8 +115,12 @@ namespace CyviNix
                     {
                         byte[] bytes = new byte[2048];
                         // Receive blocks until data arrives; it returns 0 once the peer closes the
-                        // connection.
+                        // connection, and the loop ends there.
                         int i = socket.Receive(bytes);
+                        if (i == 0)
+                        {
+                            break;
+                        }
 
                         string str = string.Empty;
                         for (int j = 0; j < i; j++)
