@@ -33,9 +33,6 @@ namespace CyviNix
         public FrmMain()
         {
             InitializeComponent();
-            // Turns off the cross-thread check so the background receive thread can append to
-            // txtLog directly; without this, ShowLog from that thread would throw.
-            Control.CheckForIllegalCrossThreadCalls = false;
         }
 
         /// <summary>
@@ -132,7 +129,8 @@ namespace CyviNix
                         // across two reads shows as replacement characters.
                         string message = System.Text.Encoding.UTF8.GetString(bytes, 0, i);
 
-                        ShowLog("十六进制：", message);
+                        // The receive thread hands the message to the UI thread, which owns txtLog.
+                        this.Invoke(new Action(() => ShowLog("十六进制：", message)));
                     }
                     else
                     {

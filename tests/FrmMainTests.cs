@@ -58,6 +58,9 @@ namespace CyviNix.Tests
         [Fact]
         public void ConnectLogsEachBlockTheServerSends()
         {
+            int uiThread = Thread.CurrentThread.ManagedThreadId;
+            bool offThread = false;
+            form.Controls["txtLog"].TextChanged += (s, e) => offThread |= Thread.CurrentThread.ManagedThreadId != uiThread;
             using (Socket peer = Connect())
             {
                 Assert.Equal("断开连接", BtnConnect.Text);
@@ -67,6 +70,7 @@ namespace CyviNix.Tests
                 peer.Send(Encoding.UTF8.GetBytes("你好，服务器"));
                 Assert.True(WaitFor(() => Log.Contains("你好，服务器")), Log);
                 Assert.Matches(new Regex(@"\d{4}-\d\d-\d\d \d\d:\d\d:\d\d  .*hello"), Log);
+                Assert.False(offThread, "txtLog changed off the UI thread");
             }
         }
 
