@@ -64,7 +64,9 @@ namespace CyviNix
 
                     // Background thread so a blocked Receive does not keep the process alive after
                     // the form closes.
-                    Thread thread = new Thread(receive);
+                    // It reads this connection's socket, not the field that a reconnect replaces.
+                    Socket connected = socket;
+                    Thread thread = new Thread(() => receive(connected));
                     thread.IsBackground = true;
                     thread.Start();
                 }
@@ -100,7 +102,7 @@ namespace CyviNix
         /// <summary>
         /// 接收消息
         /// </summary>
-        private void receive()
+        private void receive(Socket socket)
         {
             // Runs until the socket is null or no longer connected, or the server closes its end;
             // exceptions are logged and the loop retries.
