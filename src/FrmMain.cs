@@ -52,7 +52,7 @@ namespace CyviNix
 
                     IPAddress ipAddress = IPAddress.Parse(txtIp.Text);
                     // A non-numeric or out-of-range port throws here before any connect; the catch
-                    // below only writes the message to error.txt.
+                    // below closes the new socket and writes the message to error.txt.
                     int port = Convert.ToInt32(txtPort.Text);
                     endpoint = new IPEndPoint(ipAddress, port);
 
@@ -85,6 +85,11 @@ namespace CyviNix
             }
             catch (Exception ex)
             {
+                // A failed connect leaves the caption at strConnect, and its new socket is closed.
+                if (btnConnect.Text == strConnect)
+                {
+                    socket?.Close();
+                }
                 File.AppendAllText("error.txt", $"{ex.Message}\r\n");
             }
         }
