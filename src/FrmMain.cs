@@ -111,6 +111,7 @@ namespace CyviNix
         {
             // Runs until the socket is null or no longer connected, or the server closes its end;
             // exceptions are logged and the loop retries.
+            Decoder decoder = Encoding.UTF8.GetDecoder();
             while (true)
             {
                 try
@@ -132,9 +133,10 @@ namespace CyviNix
                             str += String.Format("{0:X2} ", bytes[j]);
                         }
 
-                        // Each read is decoded on its own, so a multi-byte UTF-8 character split
-                        // across two reads shows as replacement characters.
-                        string message = System.Text.Encoding.UTF8.GetString(bytes, 0, i);
+                        // The decoder keeps the bytes of a UTF-8 character split across two reads
+                        // until the rest arrive.
+                        char[] chars = new char[i];
+                        string message = new string(chars, 0, decoder.GetChars(bytes, 0, i, chars, 0));
 
                         // The receive thread hands the message to the UI thread, which owns txtLog.
                         this.Invoke(new Action(() => ShowLog("十六进制：", message)));

@@ -71,6 +71,9 @@ namespace CyviNix.Tests
                 Assert.True(WaitFor(() => Log.Contains("你好，服务器")), Log);
                 Assert.Matches(new Regex(@"\d{4}-\d\d-\d\d \d\d:\d\d:\d\d  .*hello"), Log);
                 Assert.False(offThread, "txtLog changed off the UI thread");
+                // 3000 bytes arrive in two reads that split one character's UTF-8 bytes.
+                peer.Send(Encoding.UTF8.GetBytes(new string('中', 1000)));
+                Assert.True(WaitFor(() => Regex.Matches(Log, "中").Count == 1000), Log);
             }
         }
 
