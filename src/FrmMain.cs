@@ -22,7 +22,7 @@ namespace CyviNix
         /// 连接按钮状态
         /// </summary>
         private string strConnect = "连接";
-        private string strDIsConnect = "断开连接";
+        private string strDisconnect = "断开连接";
 
         /// <summary>
         /// 在应用程序中，当从其他线程调用控件以便对其进行属性修改时，可能出现上述异常，我们应该避免在控件的创建线程之外对控件执行操作。 
@@ -45,7 +45,7 @@ namespace CyviNix
             try
             {
                 // The button caption doubles as the connection state, so strConnect and
-                // strDIsConnect must stay equal to the captions set elsewhere.
+                // strDisconnect must stay equal to the captions set elsewhere.
                 if (btnConnect.Text == strConnect)
                 {
                     socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
@@ -60,7 +60,7 @@ namespace CyviNix
 
                     this.ShowLog("提示信息：", "已连接服务器");
 
-                    btnConnect.Text = strDIsConnect;
+                    btnConnect.Text = strDisconnect;
 
                     // Background thread so a blocked Receive does not keep the process alive after
                     // the form closes.
@@ -70,7 +70,7 @@ namespace CyviNix
                     thread.IsBackground = true;
                     thread.Start();
                 }
-                else if (btnConnect.Text == strDIsConnect)
+                else if (btnConnect.Text == strDisconnect)
                 {
                     // Closing the socket makes the pending Receive on the receive thread throw,
                     // which is caught and logged before the loop sees Connected is false and
